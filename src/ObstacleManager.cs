@@ -156,7 +156,7 @@ public class ObstacleManager : Singleton<ObstacleManager>
 
             // Rule : 2,
             // Normal Sized basicBlocks must have one alternate path in the same row
-            if(rank == ObstacleRank.BasicBlock && size == ObstacleSize.Normal)
+            if(rank == ObstacleRank.Normal && size == ObstacleSize.Normal)
             {
                 alternateObstacleDomains.Add(dmn);
             }

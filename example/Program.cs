@@ -1,0 +1,14 @@
+using System;
+using System.IO;
+
+// The start: the scene is built, then each typed line is a command; the save file is kept in a
+// folder (the first argument, or ./save) that survives between runs.
+var saveFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "save");
+Directory.CreateDirectory(saveFolder);
+Console.WriteLine(Commands.Launch(saveFolder));
+
+string line;
+while ((line = Console.ReadLine()) != null)
+{
+    if (line.Trim() != "") Console.WriteLine(Commands.Do(line));
+}
