@@ -65,11 +65,20 @@ public static class Commands
         }
         if (buttons.TryGetValue(command, out var button) && words.Length == 1)
         {
+            // The fader's panel covers the screen while it fades: no button can be reached then.
+            if (SceneFader.instance.IsFadeMode() || SceneFader.instance.fadePanel.alpha > 0f)
+            {
+                return Status("the screen is fading: no button can be pressed");
+            }
             var shown = ShownMenu();
             var uiButton = ButtonNamed(command);
-            if (!shown.HasValue || !button.menus.Contains(shown.Value) || (uiButton != null && !uiButton.interactable))
+            if (!shown.HasValue || !button.menus.Contains(shown.Value))
             {
                 return Status("no " + command + " button on this screen");
+            }
+            if (uiButton != null && !uiButton.interactable)
+            {
+                return Status("the " + command + " button is disabled");
             }
             button.click(AudioManager.instance);
             button.press();
@@ -113,7 +122,9 @@ public static class Commands
             "music " + (audio.clip ? audio.clip.name : "-"),
             "sounds " + (audio.played.Count > 0 ? string.Join(", ", audio.played.Select(c => c.name)) : "-"),
         };
-        if (ball) parts.Add("ahead " + Ahead(ball.transform.position.z));
+        var store = StoreManager.instance.transform;
+        if (store.childCount > 0) parts.Add("store " + string.Join(", ", Enumerable.Range(0, store.childCount).Select(i => store.GetChild(i).gameObject.name)));
+        else if (ball) parts.Add("ahead " + Ahead(ball.transform.position.z));
 
         var hint = new[] { ui.tapAnim, ui.swipeRightAnim, ui.swipeLeftAnim, ui.swipeUpAnim }.FirstOrDefault(h => h.activeInHierarchy);
         if (hint) parts.Add("hint " + hint.name);

@@ -24,7 +24,8 @@ public class PlayerChasing : MonoBehaviour
         {
             var player = FindObjectOfType<PlayerController>();
 
-            if (!player)
+            // The previous run's player stays until the new one replaces it.
+            if (!player || player.transform == target)
             {
                 return;
             }

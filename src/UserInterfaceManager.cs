@@ -84,7 +84,16 @@ public class UserInterfaceManager : Singleton<UserInterfaceManager>
             if (i < missions.Count)
             {
                 var m = missions[i];
-                missionTexts[i].text = m.mode + " - " + m.type + ": " + MissionManager.instance.MissionRemainingNumber(m) + " left";
+
+                // Only a mission of the running mode can progress in this run.
+                if (m.mode == Singleton<GameManager>.instance.gameMode)
+                {
+                    missionTexts[i].text = m.type + ": " + MissionManager.instance.MissionRemainingNumber(m) + " left";
+                }
+                else
+                {
+                    missionTexts[i].text = m.type + ": in " + m.mode + " mode";
+                }
             }
             else
             {
