@@ -39,10 +39,11 @@ public static class Commands
         ["up"] = Vector3.up * 200,
     };
 
-    /// <summary>Unity loads the scene and runs its first frame.</summary>
-    public static string Launch(string saveFolder)
+    /// <summary>Unity loads the scene and runs its first frame, with or without network.</summary>
+    public static string Launch(string saveFolder, bool online = true)
     {
         Scene.Build(saveFolder);
+        if (!online) Application.internetReachability = NetworkReachability.NotReachable;
         Host.Run(1);
         return Status("launched");
     }
@@ -56,6 +57,11 @@ public static class Commands
         {
             Host.RunSeconds(seconds);
             return Status(line.Trim());
+        }
+        if (command == "online" && words.Length == 1)
+        {
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            return Status("the device is online");
         }
         if (swipes.TryGetValue(command, out var swipe) && words.Length == 1)
         {
@@ -81,11 +87,19 @@ public static class Commands
                 return Status("the " + command + " button is disabled");
             }
             button.click(AudioManager.instance);
-            button.press();
+            try
+            {
+                button.press();
+            }
+            catch (Exception e)
+            {
+                // As in Unity, a click handler's exception is logged and the game goes on.
+                Debug.LogError(e.Message);
+            }
             Host.Run(2);
             return Status(command);
         }
-        return Status("unknown command '" + line.Trim() + "' (buttons: " + string.Join(" ", buttons.Keys) + "; touches: tap left right up; wait S)");
+        return Status("unknown command '" + line.Trim() + "' (buttons: " + string.Join(" ", buttons.Keys) + "; touches: tap left right up; wait S; online)");
     }
 
     static UnityEngine.UI.Button ButtonNamed(string command)

@@ -268,7 +268,7 @@ public static class Scene
         var prefab = Host.NewPrefab(tag);
         prefab.tag = tag;
         prefab.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        prefab.AddComponent<Collider>().isTrigger = true;
+        prefab.AddComponent<Collider>();
         return prefab;
     }
 

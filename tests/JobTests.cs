@@ -265,9 +265,18 @@ public class JobTests : World
     }
 
     [Fact]
-    public void PlayGamesShowsAchievementsAndLeaderboards()
+    public void PlayGamesSignsInByItsButtonOnceOnlineThenShowsItsOverlays()
     {
-        PlayServiceManager.instance.UnlockAchievement(SkyRollballResources.achievement_welcome);
+        Commands.Launch(folder, false);
+        var service = PlayServiceManager.instance;
+        service.UnlockAchievement(SkyRollballResources.achievement_welcome);
+        Assert.Contains("the achievements button is disabled", Do("achievements"));
+        Assert.DoesNotContain("log", Do("signin"));
+        Assert.False(service.IsSignedIn());
+
+        Do("online", "signin");
+        Assert.True(service.IsSignedIn());
+        service.UnlockAchievement(SkyRollballResources.achievement_welcome);
         Assert.Contains("achievements: ACHIEVEMENT_WELCOME_ID", Do("achievements"));
         Assert.Contains("leaderboards: none", Do("leaderboards"));
     }

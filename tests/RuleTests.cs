@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: rows, difficulty, settings, missions, the service and the pool.</summary>
+/// <summary>The rules the jobs rest on: rows, difficulty, settings, missions and the pool.</summary>
 public class RuleTests : World
 {
     [Fact]
@@ -74,21 +74,6 @@ public class RuleTests : World
         Place("Normal Tall", 0, 2f);
         Do("wait 1", "claim");
         Assert.Equal(0, File.GetCoins());
-    }
-
-    [Fact]
-    public void WithoutNetworkThereIsNoSignInAndNoServiceCall()
-    {
-        Scene.Build(folder);
-        Application.internetReachability = NetworkReachability.NotReachable;
-        Host.Run(1);
-        var service = PlayServiceManager.instance;
-        service.ShowAchievements();
-        service.UnlockAchievement(SkyRollballResources.achievement_welcome);
-        Assert.False(service.IsSignedIn());
-        Assert.Equal(new[] { "interstitial loaded" }, Host.log);
-        Assert.True(service.reverseRelatedButton.Single().interactable);
-        Assert.False(service.relatedButton.First().interactable);
     }
 
     [Fact]

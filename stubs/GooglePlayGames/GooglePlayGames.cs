@@ -21,7 +21,7 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Instance
         {
-            get { return instance; }
+            get { return instance ?? (instance = new PlayGamesPlatform()); }
         }
 
         /// <summary>
@@ -34,12 +34,8 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Activate()
         {
-            if (instance == null)
-            {
-                instance = new PlayGamesPlatform();
-            }
             UnityEngine.Debug.Log("Play Games activated");
-            return instance;
+            return Instance;
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)

@@ -64,13 +64,7 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>A touch pressed and released at one screen point.</summary>
-        public static void Tap(Vector3 point)
-        {
-            Swipe(point, point);
-        }
-
-        /// <summary>A touch pressed at one point and released, a frame later, at another.</summary>
+        /// <summary>A touch pressed at one point and released, a frame later, at another (the same for a tap).</summary>
         public static void Swipe(Vector3 from, Vector3 to)
         {
             Input.Press(from, to);

@@ -74,7 +74,7 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; }
 
-        public GameObject(string name = "New Game Object") : this(name, false)
+        public GameObject(string name) : this(name, false)
         {
         }
 

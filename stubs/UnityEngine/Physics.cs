@@ -8,8 +8,6 @@ namespace UnityEngine
     /// <summary>A box of the object's localScale around its position.</summary>
     public class Collider : Behaviour
     {
-        public bool isTrigger;
-
         internal bool Overlaps(Vector3 center, Vector3 halfExtents)
         {
             Vector3 p = transform.position, s = transform.localScale;
