@@ -97,7 +97,7 @@ public class PlayerController : MonoBehaviour
 
         var swipe = Input.mousePosition - touchStart;
 
-        if (swipe.magnitude < minSwipeDistance || (swipe.y > Mathf.Abs(swipe.x)))
+        if (swipe.magnitude < minSwipeDistance || swipe.y > Mathf.Abs(swipe.x))
         {
             Jump();
         }

@@ -170,6 +170,8 @@ public class JobTests : World
         }
         Assert.Equal("Over", Menu());
         Assert.Equal(Game.GetScore().ToString(), UserInterfaceManager.instance.overScoreText.text);
+        Assert.Equal("Best " + PlayServiceManager.instance.GetBestScore(), UserInterfaceManager.instance.bestScoreText.text);
+        Assert.True(PlayServiceManager.instance.GetBestScore() > 0);
         PlayGamesPlatform.Instance.LoadScores(SkyRollballResources.leaderboard_easy_mode, 0, 1, 0, 0, data => Assert.True(data.PlayerScore.value >= Game.GetScore()));
         Assert.True(System.IO.File.Exists(Path.Combine(folder, "user.dat")));
     }
