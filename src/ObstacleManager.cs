@@ -201,6 +201,7 @@ public class ObstacleManager : Singleton<ObstacleManager>
         domainInfo.used = domain;
         domainInfo.unused = GetUnchosenFrom(fullDomain, domain);
         domainInfo.alternate = alternateObstacleDomains.ToArray();
+        domainInfo.obstacles = obstacleRef.ToArray();
 
         return domainInfo;
     }
@@ -223,6 +224,13 @@ public class ObstacleManager : Singleton<ObstacleManager>
         {
             if(rowInfo.alternate.Length <= 0)
             {
+                // The row's obstacles go back to the pool, so the retry at this z does not stack
+                // a second row on them.
+                foreach(var ob in rowInfo.obstacles)
+                {
+                    poolManager.UpdatePool(ob, false);
+                }
+
                 return false;
             }
             else
@@ -252,6 +260,11 @@ public class ObstacleManager : Singleton<ObstacleManager>
         {
             if (rowInfo.alternate.Length <= 0)
             {
+                foreach (var ob in rowInfo.obstacles)
+                {
+                    poolManager.UpdatePool(ob, false);
+                }
+
                 return false;
             }
             else
@@ -412,7 +425,7 @@ public class ObstacleManager : Singleton<ObstacleManager>
 
 /// <summary>
 /// Lane x-coordinates of one row: the full range, the lanes used, the lanes left free, and the
-/// jumpable lanes.
+/// jumpable lanes; and the obstacles placed in it.
 /// </summary>
 public class DomainInfo
 {
@@ -420,6 +433,7 @@ public class DomainInfo
     public int[] used;
     public int[] unused;
     public int[] alternate;
+    public GameObject[] obstacles;
 
     /// <summary>
     /// A shared sentinel compared by reference, meaning that a row failed.

@@ -91,6 +91,10 @@ public class PlayServiceManager : Singleton<PlayServiceManager>
                 this.signedIn = success;
             });
         }
+        else
+        {
+            signedIn = true;
+        }
     }
 
     #endregion //Service Connection
@@ -252,8 +256,17 @@ public class PlayServiceManager : Singleton<PlayServiceManager>
             userFileStream = new FileStream(Application.persistentDataPath + "/" + filename, FileMode.Open);
 
         BinaryFormatter bf = new BinaryFormatter();
-        object returnFileContents = bf.Deserialize(userFileStream);
-        userFileStream.Close();
+        object returnFileContents;
+
+        try
+        {
+            returnFileContents = bf.Deserialize(userFileStream);
+        }
+        finally
+        {
+            userFileStream.Close();
+        }
+
         return returnFileContents;
     }
 

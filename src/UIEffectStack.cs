@@ -53,7 +53,7 @@ public class UIEffectStack : Singleton<UIEffectStack>
             yield return null;
         }
 
-        yield return new WaitForSeconds(endurance);
+        yield return new WaitForSecondsRealtime(endurance);
 
         while (group.alpha > 0f)
         {

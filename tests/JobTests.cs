@@ -249,6 +249,9 @@ public class JobTests : World
         Assert.Contains("sounds jump, coins", status);
         Assert.True(File.HasMission(2));
         Assert.Equal(30, File.GetCoins());
+        // The notice fades out in real time, also while the game is paused.
+        Do("pause", "wait 4");
+        Assert.DoesNotContain("notice", Do("resume"));
 
         Place("Normal Tall", 0, 2f);
         Do("wait 1", "claim");

@@ -34,6 +34,16 @@ public class RuleTests : World
         Start(GameMode.Easy);
         Assert.DoesNotContain(Pieces(), p => p.gameObject.CompareTag("Coin"));
         Assert.Contains(Pieces(), p => p.gameObject.tag.StartsWith("Power"));
+
+        // A coin or power row with every lane taken and nothing to jump is built again, not stacked.
+        Do("pause", "quit", "wait 2");
+        settings.ranks = new[] { ObstacleRank.Normal, ObstacleRank.HorizontalMover };
+        settings.initialObstacleInRow = 3;
+        settings.coinFlowRate = 1;
+        settings.powerFlowRate = 2;
+        Start(GameMode.Easy);
+        var obstacles = Pieces().Where(p => p.GetComponent<ObstacleController>()).ToList();
+        Assert.Equal(obstacles.Count, obstacles.Select(p => (p.position.x, p.position.z)).Distinct().Count());
     }
 
     [Fact]
