@@ -4,7 +4,7 @@ using UnityEngine;
 [RequireComponent(typeof(AudioSource))]
 public class AudioManager : Singleton<AudioManager> {
 
-    private AudioSource asc;
+    private AudioSource audioSource;
 
     [Header("Coin Sounds")]
     public AudioClip[] coinSounds;
@@ -43,17 +43,17 @@ public class AudioManager : Singleton<AudioManager> {
     public float backMusicVolume = 0.25f;
 
     void Start () {
-        asc = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         // Volume is set before the first Play so the default music starts at backMusicVolume. It
         // also scales every one-shot: with the defaults, effects play at 0.25 × 0.5 = 0.125.
-        asc.volume = backMusicVolume;
+        audioSource.volume = backMusicVolume;
         PlayDefaultMusic();
 	}
 
     public void PlayDefaultMusic()
     {
-        asc.clip = defaultGameMusic;
-        asc.Play();
+        audioSource.clip = defaultGameMusic;
+        audioSource.Play();
     }
 
     /// <summary>
@@ -63,11 +63,11 @@ public class AudioManager : Singleton<AudioManager> {
     public void PlayMusic(GameMode mode)
     {
         MusicStack stack = null;
-        foreach (MusicStack stac in gameMusic)
+        foreach (MusicStack musicStack in gameMusic)
         {
-            if (stac.mode == mode)
+            if (musicStack.mode == mode)
             {
-                stack = stac;
+                stack = musicStack;
                 break;
             }
         }
@@ -77,8 +77,8 @@ public class AudioManager : Singleton<AudioManager> {
         int musicIndex = Random.Range(0, stack.music.Count);
 
         AudioClip clip = stack.music[musicIndex];
-        asc.clip = clip;
-        asc.Play();
+        audioSource.clip = clip;
+        audioSource.Play();
     }
 
     public void PlayCoinSound()
@@ -146,7 +146,7 @@ public class AudioManager : Singleton<AudioManager> {
 
         AudioClip clip = clips[index];
 
-        asc.PlayOneShot(clip, SFXVolume);
+        audioSource.PlayOneShot(clip, SFXVolume);
     }
 
 }

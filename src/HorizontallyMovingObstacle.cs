@@ -14,14 +14,14 @@ public class HorizontallyMovingObstacle : ObstacleController
 
     private bool canMove;
     private Rigidbody rb;
-    private Collider c;
+    private Collider ownCollider;
 
     private GroundManager groundManager;
 
     private void Start()
     {
         groundManager = GroundManager.instance;
-        c = GetComponent<Collider>();
+        ownCollider = GetComponent<Collider>();
         rb = GetComponent<Rigidbody>();
     }
 
@@ -64,11 +64,11 @@ public class HorizontallyMovingObstacle : ObstacleController
             float potentialXcoordinate = Mathf.Round(transform.position.x) + dir.x;
             
             // This makes sure that when we check the sides we dont hit ourselves!
-            c.enabled = false;
+            ownCollider.enabled = false;
             // Vector3.one is a half extent, so this tests a 2x2x2 box centred one lane to that
             // side.
             bool sideCheck = Physics.CheckBox(transform.position + dir, Vector3.one, Quaternion.identity, obstacleLayer);
-            c.enabled = true;
+            ownCollider.enabled = true;
             
             // Track bounds are inclusive, measured on the rounded lane coordinate.
             if (!sideCheck && potentialXcoordinate>=groundManager.startPoint && potentialXcoordinate<=groundManager.endPoint)

@@ -67,17 +67,17 @@ public class MissionManager : Singleton<MissionManager>
 
         while(missionInProgress)
         {
-            var cmpMode = mission.mode;
-            bool cmpWork = MissionChecking(mission);
+            var missionMode = mission.mode;
+            bool missionDone = MissionChecking(mission);
 
             // A mission that belongs to another difficulty ends its watcher right away, without a
             // reward.
-            if(cmpMode != gameManager.gameMode)
+            if(missionMode != gameManager.gameMode)
             {
                 break;
             }
                                        
-            if(cmpWork)
+            if(missionDone)
             {
                 missionInProgress = false;
                 uiManager.NotifyMissionPanel(mission);

@@ -282,7 +282,7 @@ public class ObstacleManager : Singleton<ObstacleManager>
     //Involvation methods ::
     void InvolveCoin(int[] rows, float zPos, bool arcMode)
     {        
-        foreach(var roww in rows)
+        foreach(var row in rows)
         {
             // Integer division happens first, so a length of 5 gives mid = 2, and the row covers
             // zPos-2 to zPos+2.
@@ -299,7 +299,7 @@ public class ObstacleManager : Singleton<ObstacleManager>
             for (; c < coinRowLength; c++)
             {
                 var coin = poolManager.GetPrefabByTag("Coin");
-                var coinPos = new Vector3(roww, bodyY, zStart + c);
+                var coinPos = new Vector3(row, bodyY, zStart + c);
 
                 if (c >= coinRowLength / 2)
                 {
