@@ -112,7 +112,6 @@ public class ObstacleManager : Singleton<ObstacleManager>
         var domainInfo = new DomainInfo();
 
         var pos = Vector3.zero;
-        var rot = Quaternion.identity;
 
         // row position ::
         pos.z = zPos;
@@ -290,13 +289,12 @@ public class ObstacleManager : Singleton<ObstacleManager>
             float zStart = zPos - mid;
 
             //Arc functionality ::
-            int c = 0;
             float bodyY = defaultYPos;
             // In integer math, for a length of 2 or more this comes out to 1, so the arc rises 1
             // per coin and then falls 1 per coin from the middle.
             float arcModeIncreaser = 1 - ( (coinRowLength / 2 ) / coinRowLength);
 
-            for (; c < coinRowLength; c++)
+            for (int c = 0; c < coinRowLength; c++)
             {
                 var coin = poolManager.GetPrefabByTag("Coin");
                 var coinPos = new Vector3(row, bodyY, zStart + c);
@@ -330,7 +328,7 @@ public class ObstacleManager : Singleton<ObstacleManager>
         }
 
         var row = rows[Random.Range(0, rows.Length)];
-        var power = (GameObject)null;
+        GameObject power = null;
         // Values 0–1 give Double, 2–3 give Bonus, 4–6 give Break, and 7–9 give Attract.
         var decide = Random.Range(0, 10);
 

@@ -206,9 +206,7 @@ public class PlayServiceManager : Singleton<PlayServiceManager>
     //If not, create file and return current executable status
     private bool CreateFile(string filename)
     {
-        bool currentState = !FileExistence(filename);
-
-        if (!currentState) { return false; }
+        if (FileExistence(filename)) { return false; }
 
         File.Create(Application.persistentDataPath + "/" + filename);
 
@@ -218,9 +216,7 @@ public class PlayServiceManager : Singleton<PlayServiceManager>
     //Prepare file
     private void PrepareFile(string filename)
     {
-        bool currentState = !FileExistence(filename);
-
-        if (!currentState) { return; }
+        if (FileExistence(filename)) { return; }
 
         CreateFile(filename);
     }
@@ -289,8 +285,7 @@ public class PlayServiceManager : Singleton<PlayServiceManager>
 
         using (MemoryStream ms = new MemoryStream(array))
         {
-            object data = bf.Deserialize(ms);
-            return data;
+            return bf.Deserialize(ms);
         }
     }
 

@@ -14,11 +14,10 @@ public class UIMenuController : MonoBehaviour
     private void ChangeMenuFont(Transform target)
     {
         int transformCounts = target.childCount;
-        int i = 0;
 
         if (transformCounts == 0) { return; }
 
-        for (; i < transformCounts; i++)
+        for (int i = 0; i < transformCounts; i++)
         {
             Transform child = target.GetChild(i);
             Text text = child.GetComponent<Text>();
