@@ -102,7 +102,7 @@ public class PlayServiceManager : Singleton<PlayServiceManager>
     #region RankBoard Service
 
     /// <summary>
-    /// Execute in GameController's PlayResult(). The score will be always the final score in game.
+    /// Called from GameManager's GameOver(). The score will be always the final score in game.
     /// </summary>
     public void UpdateLeaderboard(GameMode mode, long score)
     {
